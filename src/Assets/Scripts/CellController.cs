@@ -134,7 +134,7 @@ public class CellController : MonoBehaviour
         public int Index;
         public bool IsEnd;
 
-        public Accessories(int index, bool isEnd = false)
+        public Accessories(int index = 0, bool isEnd = false)
         {
             Index = index;
             IsEnd = isEnd;

@@ -1,0 +1,6 @@
+namespace GalbeVia
+{
+    public class GSwitch : GObject
+    {
+    }
+}
