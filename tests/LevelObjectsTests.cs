@@ -112,6 +112,22 @@ public class LevelObjectsTests
     }
 
     [Fact]
+    public void PlayerResetReturnsToStartPlaceAndFacing()
+    {
+        TPlayer Player = Make("H", new TPlayer(new Position(1, 2, 3), 0), "Direction", "4");
+        Player.CurPosition = new Position(5, 2, 3);
+        Player.Properties["Direction"] = "1";
+        Player.GA.transform.position = new Vector3(0, 0, 0);
+        Player.GA.transform.rotation = Quaternion.identity;
+
+        Player.ResetObject();
+        Assert.Equal(1, Player.CurPosition.x);
+        Assert.Equal("4", Player.Properties["Direction"]);
+        Assert.Equal(new Vector3(2, 3, 1), Player.GA.transform.position);
+        Assert.Equal(Quaternion.Euler(0, 180, 0), Player.GA.transform.rotation);
+    }
+
+    [Fact]
     public void CrystalTakenAndReset()
     {
         TResource Crystal = Make("R", new TResource(new Position(1, 2, 3), 1));

@@ -131,7 +131,7 @@ public class MemoryPanelTests
     }
 
     [Fact]
-    public void CommandGoesIntoFunctionOnlyInsideIt()
+    public void CommandGoesIntoFunctionOnlyInsideItWhileNoProgramRuns()
     {
         Scene.Load(6);
         AddFunction(3);
@@ -140,6 +140,11 @@ public class MemoryPanelTests
         AddCommand("cmdForward", 5);
         Assert.Equal(Before, Row());
 
+        Scene.Game.BeginStep = true;
+        AddCommand("cmdTurnLeft", 2);
+        Assert.Equal(Before, Row());
+
+        Scene.Game.BeginStep = false;
         AddCommand("cmdTurnLeft", 2);
         Assert.Equal("Function(0):2 _:2 2:2 _:2 _:1 _:1 _:1", Row());
         Assert.Equal("2", Cell(2).transform.FindChild("main").GetComponent<Image>().sprite.name);
