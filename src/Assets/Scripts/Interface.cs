@@ -75,27 +75,27 @@ public class Interface : MonoBehaviour
         return (int)Window.transform.GetChild(0).FindChild(NameSlider).GetComponent<Slider>().value;
     }
 
-    // Кол-во повторений или условие "Объект.Свойство[.Под] оп значение"
-    string GetParametrs(GameObject Window)
+    // Конструкция окна: размер с ползунка, кол-во повторений или условие "Объект.Свойство[.Под] оп значение" из поля ввода
+    void AddDesign(MemoryController.TypeDesigns Type, GameObject Window)
     {
-        return Window.transform.GetChild(0).FindChild("InputParametrs").GetComponent<InputField>().text;
+        Memory.Add(Type, Memory.EndIndexFunction, GetSliderValue(Window), Window.transform.GetChild(0).FindChild("InputParametrs").GetComponent<InputField>().text);
     }
 
     public void OkFor()
     {
-        Memory.Add(MemoryController.TypeDesigns.For, Memory.EndIndexFunction, GetSliderValue(forWindow), GetParametrs(forWindow));
+        AddDesign(MemoryController.TypeDesigns.For, forWindow);
         HiddenAllLoopWindow();
     }
 
     public void OkWhile()
     {
-        Memory.Add(MemoryController.TypeDesigns.While, Memory.EndIndexFunction, GetSliderValue(whileWindow), GetParametrs(whileWindow));
+        AddDesign(MemoryController.TypeDesigns.While, whileWindow);
         HiddenAllLoopWindow();
     }
 
     public void OkIf()
     {
-        Memory.Add(MemoryController.TypeDesigns.If, Memory.EndIndexFunction, GetSliderValue(ifWindow), GetParametrs(ifWindow));
+        AddDesign(MemoryController.TypeDesigns.If, ifWindow);
         HiddenAllLoopWindow();
     }
 
@@ -103,7 +103,7 @@ public class Interface : MonoBehaviour
     public void OkIfElse()
     {
         int IndexIf = Memory.EndIndexFunction;
-        Memory.Add(MemoryController.TypeDesigns.If, IndexIf, GetSliderValue(ifElseWindow), GetParametrs(ifElseWindow));
+        AddDesign(MemoryController.TypeDesigns.If, ifElseWindow);
         Memory.GetCellControllerIndex(IndexIf).Is_IfElse = true;
         Memory.Add(MemoryController.TypeDesigns.Else, Memory.GetEndIndexBody(IndexIf) + 1, GetSliderValue(ifElseWindow, "CommandsAmountSliderELSE"));
         HiddenAllLoopWindow();
