@@ -100,7 +100,7 @@ public static class Example
 
     static GameObject Window(string Name)
     {
-        return (GameObject)typeof(Interface).GetField(Name.ToLower() + "Window", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.IgnoreCase).GetValue(Scene.Ui);
+        return (GameObject)typeof(Interface).GetField(Name + "Window", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.IgnoreCase).GetValue(Scene.Ui);
     }
 
     // Экран: метка свободных ячеек, описание цикла, открытое окно, ряд памяти
@@ -113,10 +113,11 @@ public static class Example
         }
         foreach (string Name in new string[] { "For", "While", "If", "IfElse", "Func" })
         {
-            if (Window(Name).activeSelf)
+            GameObject Dialog = Window(Name);
+            if (Dialog.activeSelf)
             {
                 string Text = "Окно " + Name + ":";
-                foreach (Transform Field in Window(Name).transform.GetChild(0))
+                foreach (Transform Field in Dialog.transform.GetChild(0))
                 {
                     Slider Slider = Field.GetComponent<Slider>();
                     Text += " " + Field.name + "=" + (Slider ? Slider.value + "/" + Slider.maxValue : "\"" + Field.GetComponent<InputField>().text + "\"");
