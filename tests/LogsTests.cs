@@ -58,6 +58,11 @@ public class LogsTests : IDisposable
     [Fact]
     public void SearchIdReadsIdEventAndLastSolutions()
     {
+        // лог еще не писался: пусто, без исключения
+        Logs Fresh = new Logs();
+        Fresh.SearchID();
+        Assert.Equal(0, Fresh.ID);
+
         Logs Logs = WriteLog();
 
         Assert.Equal(42, Logs.ID);
@@ -82,6 +87,10 @@ public class LogsTests : IDisposable
     [Fact]
     public void ReturnResultParsesLogsFolder()
     {
+        // папки логов еще нет
+        new Logs().ReturnResult();
+        Assert.Empty(new ParserLogs(Application.dataPath + "/Logs").Logins);
+
         WriteLog();
         File.WriteAllLines(Application.dataPath + "/Logs/old.cb", new[] { "E 1", "A 5" });
 

@@ -202,6 +202,14 @@ public class MemoryPanelTests
         Click(1, 0);
         Assert.Equal("Function(0):2 For(2):3 _:3 _:2 _:2 _:2 _:2 _:1 _:1 _:1", Row());
         Assert.Equal(1, Scene.Memory.ListDictionaryDesigns[Design].size);
+
+        // тело кончается вложенным While на 2 ячейки: обе освобожденные ячейки уходят в функцию
+        Click(1, 1);
+        Click(1, 1);
+        AddDesign("While", 3, Scene.Ui.whileWindow, 2, "Bot.Заряд > 5", Scene.Ui.OkWhile);
+        Click(1, 0);
+        Assert.Equal("Function(0):2 For(2):3 _:3 _:2 _:2 _:2 _:2 _:1 _:1 _:1", Row());
+        Assert.Equal(1, Scene.Memory.ListDictionaryDesigns[Design].size);
     }
 
     [Fact]

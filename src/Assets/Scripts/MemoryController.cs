@@ -585,7 +585,8 @@ public class MemoryController : MonoBehaviour {
         List<CellController.Accessories> RangeAccessories = GetCellControllerIndex(TargetCellIndex).PeekRange(Nesting - 1);
         for (int i = TargetReduseIndex[Size]; i < TargetReduseIndex[Size] + Size; i++)
         {
-            CellController CellForReconf = GetCellControllerIndex(TargetReduseIndex[Size]);
+            // ячейка функции уходит в конец памяти, на ее место встает следующая
+            CellController CellForReconf = GetCellControllerIndex(GetCellControllerIndex(TargetCellIndex).ListAccessories.Count == 2 ? TargetReduseIndex[Size] : i);
             CellForReconf.Initial();
             if (GetCellControllerIndex(TargetCellIndex).ListAccessories.Count == 2)
             {

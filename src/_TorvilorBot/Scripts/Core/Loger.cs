@@ -86,7 +86,7 @@ namespace GalbeVia
 			{
 				System.IO.Directory.CreateDirectory (Application.dataPath + "/Logs");
 			}
-			StreamReader file = new StreamReader (Application.dataPath + "/Logs/cgf.cb");
+			StreamReader file = new StreamReader (new FileStream (Application.dataPath + "/Logs/cgf.cb", FileMode.OpenOrCreate));
 
 			while (!file.EndOfStream)
 			{

@@ -10,7 +10,7 @@ namespace GalbeVia
 
 		public ParserLogs (string Folder)
 		{
-			foreach (string path in Directory.GetFiles (Folder)) {
+			foreach (string path in Directory.Exists (Folder) ? Directory.GetFiles (Folder) : new string[0]) {
 				foreach (string oSTR in File.ReadAllLines (path)) {
 					if (oSTR.StartsWith ("A")) {
 						Logins.Add (int.Parse (oSTR.Split (' ') [1]));
