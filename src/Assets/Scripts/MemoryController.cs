@@ -64,13 +64,12 @@ public class MemoryController : MonoBehaviour {
         ListDictionaryDesigns.Add(EndListIndex, new DictionaryDesigns());
         EndListIndex++;
         TypeToIcon = new Dictionary<TypeDesigns, Sprite>();
-        Interface tGame = GameObject.Find("TGame").GetComponent<Interface>();
-        TypeToIcon.Add(TypeDesigns.For, tGame.forIcon);
-        TypeToIcon.Add(TypeDesigns.While, tGame.whileIcon);
-        TypeToIcon.Add(TypeDesigns.DoWhile, tGame.doWhileIcon);
-        TypeToIcon.Add(TypeDesigns.If, tGame.ifIcon);
-        TypeToIcon.Add(TypeDesigns.Else, tGame.ifElseIcon);
-        TypeToIcon.Add(TypeDesigns.Function, tGame.funcIcon);
+        TypeToIcon.Add(TypeDesigns.For, interfaceController.forIcon);
+        TypeToIcon.Add(TypeDesigns.While, interfaceController.whileIcon);
+        TypeToIcon.Add(TypeDesigns.DoWhile, interfaceController.doWhileIcon);
+        TypeToIcon.Add(TypeDesigns.If, interfaceController.ifIcon);
+        TypeToIcon.Add(TypeDesigns.Else, interfaceController.ifElseIcon);
+        TypeToIcon.Add(TypeDesigns.Function, interfaceController.funcIcon);
 
         Colors = new List<Color>();
         string colorsText = "0,0,0\r\n233,21,21\r\n75,84,255\r\n42,201,30\r\n255,207,24\r\n81,247,235\r\n182,244,94\r\n220,112,203\r\n67,253,125\r\n117,175,242\r\n173,122,217\r\n249,149,153\r\n217,188,74\r\n231,70,177\r\n78,186,159\r\n186,246,163\r\n217,173,75\r\n74,142,173\r\n148,202,224\r\n234,142,78\r\n172,230,77\r\n238,113,107\r\n230,86,228\r\n251,211,113\r\n83,113,250\r\n234,212,186\r\n249,157,160";
@@ -220,7 +219,6 @@ public class MemoryController : MonoBehaviour {
                 transform.GetChild(i).GetComponent<CellController>().PushRange(CurrentCellController.PeekRange(CountAccessories));
                 transform.GetChild(i).GetComponent<CellController>().Push(EndListIndex, i == transform.childCount - 1);
             }
-            Interface tGame = GameObject.Find("TGame").GetComponent<Interface>();
             GameObject NullZone = new GameObject();
             NullZone.name = EndListIndex.ToString();
             NullZone.transform.SetParent(listRangeTransf[0]);
@@ -229,7 +227,7 @@ public class MemoryController : MonoBehaviour {
             NullZone.AddComponent<LayoutElement>();
             NullZone.GetComponent<Image>().type = Image.Type.Tiled;
             NullZone.GetComponent<LayoutElement>().preferredWidth = 7;
-            NullZone.GetComponent<Image>().sprite = tGame.NullMemoryCellCommandSprite;
+            NullZone.GetComponent<Image>().sprite = interfaceController.NullMemoryCellCommandSprite;
             NullZone.GetComponent<Image>().color = randColor;
             foreach (Transform t in listRangeTransf)
             {
@@ -324,7 +322,6 @@ public class MemoryController : MonoBehaviour {
         {
             EndBodyCellController = GetCellControllerIndex(EndBody);
         }
-        Interface iface=GameObject.Find("TGame").GetComponent<Interface>();
         GameObject currentObject;
         switch (CurrentCellController.CurrentCellType)
         {
@@ -337,7 +334,7 @@ public class MemoryController : MonoBehaviour {
                     case TypeDesigns.Function:
                         Transform commandDel = null;
                         int nFunction = -1;
-                        foreach (Transform child in iface.MemoryCommandsList)
+                        foreach (Transform child in interfaceController.MemoryCommandsList)
                         {
                             if(child.FindChild("Background").GetComponent<Image>().sprite.name == "$1")
                             {
@@ -608,10 +605,9 @@ public class MemoryController : MonoBehaviour {
     }
     public void AddFunction()
     {
-        Interface TGame = GameObject.Find("TGame").GetComponent<Interface>();
-        TGame.HiddenAllLoopWindow();
-        TGame.funcWindow.SetActive(true);
-        TGame.funcWindow.transform.GetChild(0).FindChild("CommandsAmountSlider").GetComponent<Slider>().maxValue = GetAddIndexBody(gameObject.transform.childCount - free_cell_amount, true);
+        interfaceController.HiddenAllLoopWindow();
+        interfaceController.funcWindow.SetActive(true);
+        interfaceController.funcWindow.transform.GetChild(0).FindChild("CommandsAmountSlider").GetComponent<Slider>().maxValue = GetAddIndexBody(gameObject.transform.childCount - free_cell_amount, true);
         EndIndexFunction = gameObject.transform.childCount - free_cell_amount;
     }
     public int InBody(int TargetCellIndex,bool Shift=false)
@@ -948,7 +944,6 @@ public class MemoryController : MonoBehaviour {
         char rang='\'';
         
         Transform MemoryCells = this.transform;
-        Interface TGame = GameObject.Find("TGame").GetComponent<Interface>();
 
         for (int i = 0; i < MemoryCells.childCount; i++)
         {
@@ -1070,7 +1065,6 @@ public class MemoryController : MonoBehaviour {
         char rang = '\'';
 
         Transform MemoryCells = this.transform;
-        Interface TGame = GameObject.Find("TGame").GetComponent<Interface>();
         int LvlDeltminator=0;
         string strDel = string.Empty;
         for (int i = 0; i < MemoryCells.childCount; i++)
