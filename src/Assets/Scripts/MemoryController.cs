@@ -88,10 +88,10 @@ public class MemoryController : MonoBehaviour {
             CellTransform.GetComponent<CellController>().Initial();
         }
     }
-    public Color GetRandomColor()
+    public Color GetNextColor()
     {
         Color ColorRet = Colors[IndexCurColors];
-        if (IndexCurColors == 26)
+        if (IndexCurColors == Colors.Count - 1)
         {
             IndexCurColors = 0;
         }
@@ -132,7 +132,7 @@ public class MemoryController : MonoBehaviour {
     public void Add(TypeDesigns typeDesigns,int TargetCellIndex,int sizeDesigns=1, string parametrs = "")
     {
         DictionaryDesigns newDesignDict;
-        Color randColor;
+        Color designColor;
         CellController CurrentCellController = GetCellControllerIndex(TargetCellIndex);
         int CountAccessories = CurrentCellController.ListAccessories.Count;
         if (typeDesigns == TypeDesigns.Command)
@@ -153,7 +153,7 @@ public class MemoryController : MonoBehaviour {
         }
         else
         {
-            randColor = GetRandomColor();
+            designColor = GetNextColor();
             if (typeDesigns == TypeDesigns.Function)
             {
                 parametrs = CountFunction.ToString();
@@ -161,7 +161,7 @@ public class MemoryController : MonoBehaviour {
                 free_cell_amount -= sizeDesigns;
             }
             newDesignDict = new DictionaryDesigns(typeDesigns,sizeDesigns, CountAccessories+1, parametrs );
-            newDesignDict.SetColor(randColor);
+            newDesignDict.SetColor(designColor);
             ListDictionaryDesigns.Add(EndListIndex, newDesignDict);
             int IndexCell = CurrentCellController.gameObject.transform.GetSiblingIndex();
             List<Transform> listRangeTransf = new List<Transform>();
@@ -228,7 +228,7 @@ public class MemoryController : MonoBehaviour {
             NullZone.GetComponent<Image>().type = Image.Type.Tiled;
             NullZone.GetComponent<LayoutElement>().preferredWidth = 7;
             NullZone.GetComponent<Image>().sprite = interfaceController.NullMemoryCellCommandSprite;
-            NullZone.GetComponent<Image>().color = randColor;
+            NullZone.GetComponent<Image>().color = designColor;
             foreach (Transform t in listRangeTransf)
             {
                 t.SetSiblingIndex(TargetCellIndex);
@@ -243,7 +243,7 @@ public class MemoryController : MonoBehaviour {
             CellBack.name = "Cell_Begin_" + typeDesigns;
             CellBack.transform.SetSiblingIndex(TargetCellIndex);
             CellBack.transform.FindChild("main").GetComponent<Image>().sprite = TypeToIcon[typeDesigns];
-            CellBack.GetComponent<Image>().color = randColor;
+            CellBack.GetComponent<Image>().color = designColor;
             EndListIndex++;
         }
         string strtext = "Доступно места: " + free_cell_amount.ToString();
@@ -311,11 +311,11 @@ public class MemoryController : MonoBehaviour {
     {
         CellController CurrentCellController = GetCellControllerIndex(TargetCellIndex);
         int BodyMaxIndex = this.transform.childCount - 1;
-        int CountAccessories = CurrentCellController.GetIndexLastAccessories;
-        DictionaryDesigns CurrentDicVal = ListDictionaryDesigns[CountAccessories];
+        int IndexLastAccessories = CurrentCellController.GetIndexLastAccessories;
+        DictionaryDesigns CurrentDicVal = ListDictionaryDesigns[IndexLastAccessories];
         TypeDesigns CurrentType = CurrentDicVal.type;
         int NestLevel = CurrentDicVal.NestingLevel;
-        DictionaryDesigns CurrentDictionaryDesigns = ListDictionaryDesigns[CountAccessories];
+        DictionaryDesigns CurrentDictionaryDesigns = ListDictionaryDesigns[IndexLastAccessories];
         int EndBody = GetEndIndexBody(TargetCellIndex) + 1;
         CellController EndBodyCellController =null;
         if (EndBody < this.transform.childCount)
@@ -353,7 +353,7 @@ public class MemoryController : MonoBehaviour {
                         {
                             Transform child = gameObject.transform.GetChild(i);
                             CellController cellChoose = child.GetComponent<CellController>();
-                            if (cellChoose.IsIndexOf(CountAccessories))
+                            if (cellChoose.IsIndexOf(IndexLastAccessories))
                             {
                                 if (cellChoose.CurrentCellType == CellController.CellType.icon)
                                 {
@@ -421,8 +421,8 @@ public class MemoryController : MonoBehaviour {
                                 CellController CurrentElseController = GetCellControllerIndex(IndexTarget);
                                 if (CurrentElseController.CurrentCellType == CellController.CellType.icon)
                                 {
-                                    TypeDesigns TypeledeleController = ListDictionaryDesigns[CurrentElseController.GetIndexLastAccessories].type;
-                                    if (TypeledeleController == TypeDesigns.Else)
+                                    TypeDesigns TypeAfterBody = ListDictionaryDesigns[CurrentElseController.GetIndexLastAccessories].type;
+                                    if (TypeAfterBody == TypeDesigns.Else)
                                     {
                                         ElseIndexCommand = CurrentElseController.GetIndexLastAccessories;
                                     }
@@ -434,7 +434,7 @@ public class MemoryController : MonoBehaviour {
                         {
                             Transform child = gameObject.transform.GetChild(i);
                             CellController cellChoose = child.GetComponent<CellController>();
-                            if (cellChoose.IsIndexOf(CountAccessories, ElseIndexCommand))
+                            if (cellChoose.IsIndexOf(IndexLastAccessories, ElseIndexCommand))
                             {
                                 if (cellChoose.CurrentCellType == CellController.CellType.icon)
                                 {
@@ -474,7 +474,7 @@ public class MemoryController : MonoBehaviour {
                         {
                             Transform child = gameObject.transform.GetChild(i);
                             CellController cellChoose = child.GetComponent<CellController>();
-                            if (cellChoose.IsIndexOf( CountAccessories))
+                            if (cellChoose.IsIndexOf( IndexLastAccessories))
                             {
                                 if (cellChoose.CurrentCellType == CellController.CellType.icon)
                                 {
@@ -529,7 +529,7 @@ public class MemoryController : MonoBehaviour {
         List<int> RetList = new List<int>();
         TargetReduseIndex = new Dictionary<int, int>();
         int CellCountAccessories = GetCellControllerIndex(TargetCellIndex).ListAccessories.Count;
-        int CellCountIndexLastAccessories = GetCellControllerIndex(TargetCellIndex).GetIndexLastAccessories;
+        int CellIndexLastAccessories = GetCellControllerIndex(TargetCellIndex).GetIndexLastAccessories;
         int EndBody = GetEndIndexBody(TargetCellIndex);
         int curValue = 0;
         for (int i = EndBody; i > TargetCellIndex; i--)
@@ -539,7 +539,7 @@ public class MemoryController : MonoBehaviour {
             {
                 curValue++;
             }
-            if (CellTarget.GetIndexLastAccessories == CellCountIndexLastAccessories)
+            if (CellTarget.GetIndexLastAccessories == CellIndexLastAccessories)
             {
                 RetList.Add(curValue);
                 TargetReduseIndex.Add(curValue, i);
@@ -559,12 +559,12 @@ public class MemoryController : MonoBehaviour {
         int EndBodyIndex = GetEndIndexBody(TargetCellIndex);
         int newBeginIndex=TargetReduseIndex[Size] - 1;
         Transform newBeginTransform = GetCellControllerIndex(newBeginIndex).gameObject.transform;
-        int CountAccessories = GetCellControllerIndex(TargetCellIndex).GetIndexLastAccessories;
+        int IndexLastAccessories = GetCellControllerIndex(TargetCellIndex).GetIndexLastAccessories;
         Transform EndTrans = transform.GetChild(EndBodyIndex).transform;
-        int Nesting = ListDictionaryDesigns[CountAccessories].NestingLevel;
-        Transform MovedTransform = EndTrans.FindChild(CountAccessories.ToString());
+        int Nesting = ListDictionaryDesigns[IndexLastAccessories].NestingLevel;
+        Transform MovedTransform = EndTrans.FindChild(IndexLastAccessories.ToString());
         MovedTransform.SetParent(newBeginTransform);
-        GetCellControllerIndex(newBeginIndex).SetAccessoriesIndex(new CellController.Accessories(CountAccessories, true));
+        GetCellControllerIndex(newBeginIndex).SetAccessoriesIndex(new CellController.Accessories(IndexLastAccessories, true));
         bool Queue=false;
         bool End = TargetReduseIndex.Count == 1;
         foreach (KeyValuePair<int, int> subdict in TargetReduseIndex)
@@ -600,7 +600,7 @@ public class MemoryController : MonoBehaviour {
         {
             free_cell_amount +=Size;
         }
-        ListDictionaryDesigns[CountAccessories].size -= Size;
+        ListDictionaryDesigns[IndexLastAccessories].size -= Size;
         Debug();
     }
     public void AddFunction()
@@ -617,7 +617,7 @@ public class MemoryController : MonoBehaviour {
         {
             CellController CellTarget = GetCellControllerIndex(TargetCellIndex);
             int CountAccessories = CellTarget.ListAccessories.Count;
-            int CountIndexLastAccessories = CellTarget.GetIndexLastAccessories;
+            int IndexLastAccessories = CellTarget.GetIndexLastAccessories;
             int EndBody = GetEndIndexBody(TargetCellIndex);
             int i = TargetCellIndex;
             CellController CellForIncrease = GetCellControllerIndex(i);
@@ -647,7 +647,7 @@ public class MemoryController : MonoBehaviour {
         { 
             CellController CellTarget = GetCellControllerIndex(TargetCellIndex);
             int CountAccessories = CellTarget.ListAccessories.Count;
-            int CountIndexLastAccessories = CellTarget.GetIndexLastAccessories;
+            int IndexLastAccessories = CellTarget.GetIndexLastAccessories;
             int EndBody = GetEndIndexBody(TargetCellIndex);
             int i = EndBody + 1;
             CellController CellForIncrease = null;
@@ -676,11 +676,11 @@ public class MemoryController : MonoBehaviour {
     public int GetEndIndexBody(int TargetCellIndex)
     {
         CellController CurrentCellController = GetCellControllerIndex(TargetCellIndex);
-        int CountAccessories = CurrentCellController.GetIndexLastAccessories;
+        int IndexLastAccessories = CurrentCellController.GetIndexLastAccessories;
         int EndBodyCompare = 1;
         for (int i = TargetCellIndex+1; i < transform.childCount; i++)
         {
-            if (GetCellControllerIndex(i).IsIndexOf( CountAccessories))
+            if (GetCellControllerIndex(i).IsIndexOf( IndexLastAccessories))
             {
                 EndBodyCompare = i;
             }
@@ -692,25 +692,25 @@ public class MemoryController : MonoBehaviour {
         CellController CurrentCellController = GetCellControllerIndex(TargetCellIndex);
         int BodyMaxIndex = this.transform.childCount - 1;
         int CountAccessories = CurrentCellController.ListAccessories.Count;
-        int CountIndexLastAccessories = CurrentCellController.GetIndexLastAccessories;
+        int IndexLastAccessories = CurrentCellController.GetIndexLastAccessories;
         int EndBody = GetEndIndexBody(TargetCellIndex);
         List<CellController.Accessories> Container = CurrentCellController.PeekRange(CurrentCellController.ListAccessories.Count);
         CellController EndBodyCellController = GetCellControllerIndex(EndBody);
         int i = EndBody + 1;
         CellController CellForIncrease = GetCellControllerIndex(i);
         CellController EndBodyCell = GetCellControllerIndex(EndBody);
-        Transform FrormId = EndBodyCell.transform.FindChild(CountIndexLastAccessories.ToString());
+        Transform ClosingStick = EndBodyCell.transform.FindChild(IndexLastAccessories.ToString());
         for (; i <= EndBody+Size; i++)
         {
             CellForIncrease = GetCellControllerIndex(i);
             if (CellForIncrease.CurrentCellType == CellController.CellType.free)
             {
                 CellForIncrease.transform.FindChild("main").GetComponent<Image>().color = Color.white;
-                FrormId.SetParent(transform.GetChild(i));
-                FrormId.SetSiblingIndex(1);
+                ClosingStick.SetParent(transform.GetChild(i));
+                ClosingStick.SetSiblingIndex(1);
 
-                CurrentCellController.SetAccessoriesIndex(new CellController.Accessories(CountIndexLastAccessories, false));
-                FrormId.parent.transform.GetComponent<CellController>().Push(int.Parse(FrormId.name), true);
+                CurrentCellController.SetAccessoriesIndex(new CellController.Accessories(IndexLastAccessories, false));
+                ClosingStick.parent.GetComponent<CellController>().Push(int.Parse(ClosingStick.name), true);
             }
             else
             {
@@ -719,12 +719,12 @@ public class MemoryController : MonoBehaviour {
                 CellForIncrease.ListAccessories.Add(new CellController.Accessories());
                 CellForIncrease.PushRange(Container);
                 CellForIncrease.gameObject.transform.SetSiblingIndex(EndBody +1);
-                FrormId.SetParent(transform.GetChild(i));
-                FrormId.SetSiblingIndex(1);
+                ClosingStick.SetParent(transform.GetChild(i));
+                ClosingStick.SetSiblingIndex(1);
                 CellForIncrease.transform.FindChild("main").GetComponent<Image>().color = Color.white;
             }
         }
-        ListDictionaryDesigns[CountIndexLastAccessories].size+=Size;
+        ListDictionaryDesigns[IndexLastAccessories].size+=Size;
         free_cell_amount -= Size;
     }
 
@@ -733,7 +733,7 @@ public class MemoryController : MonoBehaviour {
         CellController CurrentCellController = GetCellControllerIndex(TargetCellIndex);
         int BodyMaxIndex = this.transform.childCount - 1;
         int CountAccessories = CurrentCellController.ListAccessories.Count;
-        int CountIndexLastAccessories = CurrentCellController.GetIndexLastAccessories;
+        int IndexLastAccessories = CurrentCellController.GetIndexLastAccessories;
         int EndBody = GetEndIndexBody(TargetCellIndex);
         List<CellController.Accessories> Container = CurrentCellController.PeekRange(CurrentCellController.ListAccessories.Count);
         CellController EndBodyCellController = GetCellControllerIndex(EndBody);
@@ -749,7 +749,7 @@ public class MemoryController : MonoBehaviour {
                
                 foreach (Transform child in EndBodyCellController.gameObject.transform)
                 {
-                    if (child.name != "main" && child.name != CountIndexLastAccessories.ToString() && !IsBack)
+                    if (child.name != "main" && child.name != IndexLastAccessories.ToString() && !IsBack)
                     {
                         Transforms.Add(child);
 
@@ -760,7 +760,7 @@ public class MemoryController : MonoBehaviour {
                         TranformsIndex.Add(int.Parse(child.name));
                     }
                     
-                    if (child.name == CountIndexLastAccessories.ToString())
+                    if (child.name == IndexLastAccessories.ToString())
                     {
                         IsBack = true;
                     }
@@ -816,7 +816,7 @@ public class MemoryController : MonoBehaviour {
         else
         {
             CellController EndBodyCell = GetCellControllerIndex(EndBody);
-            Transform FrormId = EndBodyCell.transform.FindChild(CountIndexLastAccessories.ToString());
+            Transform ClosingStick = EndBodyCell.transform.FindChild(IndexLastAccessories.ToString());
             int i = EndBody + 1;
             CellController CellForIncrease = GetCellControllerIndex(i);
             for (; i <= EndBody + Size; i++)
@@ -824,13 +824,13 @@ public class MemoryController : MonoBehaviour {
                 CellForIncrease = GetCellControllerIndex(i);
                 if (CellForIncrease.CurrentCellType == CellController.CellType.free)
                 {
-                    FrormId.SetParent(transform.GetChild(i));
-                    FrormId.SetSiblingIndex(1);
-                    CurrentCellController.SetAccessoriesIndex(new CellController.Accessories(CountIndexLastAccessories, false));
-                    FrormId.parent.transform.GetComponent<CellController>().Push(int.Parse(FrormId.name), true);
+                    ClosingStick.SetParent(transform.GetChild(i));
+                    ClosingStick.SetSiblingIndex(1);
+                    CurrentCellController.SetAccessoriesIndex(new CellController.Accessories(IndexLastAccessories, false));
+                    ClosingStick.parent.GetComponent<CellController>().Push(int.Parse(ClosingStick.name), true);
                 }
             }
-            ListDictionaryDesigns[CountIndexLastAccessories].size += Size;
+            ListDictionaryDesigns[IndexLastAccessories].size += Size;
         }
 
         Debug();
@@ -919,29 +919,29 @@ public class MemoryController : MonoBehaviour {
         }
         return buf;
     }
-    public int GetRealSize(int targetIndex)
+    public int GetEndIndexDesign(int targetIndex)
     {
-        int RangeSize=0;
+        int EndIndex=0;
         foreach (Transform fixedChild in transform)
         {
             if (fixedChild.GetComponent<CellController>().IsIndexOf(targetIndex))
             {
-                RangeSize = fixedChild.GetSiblingIndex();
+                EndIndex = fixedChild.GetSiblingIndex();
               
             }
         }
-        return RangeSize;
+        return EndIndex;
     }
     public string Parse()
     {
         GetNumberFunction = new Dictionary<int, int>();
         string retStr = string.Empty;
-        int IsMain = 0;
+        int CountParsedFunctions = 0;
         CellController curCellPar = null;
-        int Ier = 0;
+        int EndIndexBody = 0;
         Stack<string> st = new Stack<string>();
         Transform childTran=null;
-        char rang='\'';
+        char quote='\'';
         
         Transform MemoryCells = this.transform;
 
@@ -953,15 +953,15 @@ public class MemoryController : MonoBehaviour {
             {
                 case CellController.CellType.icon:
 
-                    int EndIndex = curCellPar.GetIndexLastAccessories;
-                    DictionaryDesigns CurCommand = ListDictionaryDesigns[EndIndex];
+                    int IndexLastAccessories = curCellPar.GetIndexLastAccessories;
+                    DictionaryDesigns CurCommand = ListDictionaryDesigns[IndexLastAccessories];
                     TypeDesigns curTypeCommand = CurCommand.type;
-                    Ier = GetRealSize(EndIndex);
+                    EndIndexBody = GetEndIndexDesign(IndexLastAccessories);
                     bool IsCommandInBody = false;
-                    for (int jj = i; jj <= Ier; jj++)
+                    for (int jj = i; jj <= EndIndexBody; jj++)
                     {
-                        CellController curCellParII = GetCellControllerIndex(jj);
-                        if(curCellParII.CurrentCellType== CellController.CellType.command)
+                        CellController BodyCell = GetCellControllerIndex(jj);
+                        if(BodyCell.CurrentCellType== CellController.CellType.command)
                         {
                             IsCommandInBody = true;
                             break;
@@ -975,51 +975,51 @@ public class MemoryController : MonoBehaviour {
 
                                 if (IsStopDelimetr(retStr) ) retStr += ',';
                                 retStr +='[';
-                                retStr += ToRealCondition(CurCommand.parametrs)+rang;
-                                Ier = this.GetRealSize(EndIndex);
+                                retStr += ToRealCondition(CurCommand.parametrs)+quote;
+                                EndIndexBody = this.GetEndIndexDesign(IndexLastAccessories);
                                 if (curCellPar.Is_IfElse)
                                 {
-                                    st.Push(Ier + ",'");
+                                    st.Push(EndIndexBody + ",'");
                                 }
                                 else
                                 {
-                                    st.Push(Ier + ",]");
+                                    st.Push(EndIndexBody + ",]");
                                 }
                                 break;
                             case TypeDesigns.Else:
 
                                 if (IsStopDelimetr(retStr)) retStr += ',';
-                                Ier = this.GetRealSize(EndIndex);
-                                st.Push(Ier + ",]");
+                                EndIndexBody = this.GetEndIndexDesign(IndexLastAccessories);
+                                st.Push(EndIndexBody + ",]");
                                 break;
                             case TypeDesigns.For:
                                 if (IsStopDelimetr(retStr)) retStr += ',';
-                                retStr += "{0"+rang + CurCommand.parametrs + rang;
-                                Ier = this.GetRealSize(EndIndex);
-                                st.Push(Ier + ",}");
+                                retStr += "{0"+quote + CurCommand.parametrs + quote;
+                                EndIndexBody = this.GetEndIndexDesign(IndexLastAccessories);
+                                st.Push(EndIndexBody + ",}");
 
                                 break;
                             case TypeDesigns.While:
 
                                 if (IsStopDelimetr(retStr)) retStr += ',';
-                                retStr += "{1" + rang + ToRealCondition(CurCommand.parametrs) + rang;
-                                Ier = this.GetRealSize(EndIndex);
-                                st.Push(Ier + ",}");
+                                retStr += "{1" + quote + ToRealCondition(CurCommand.parametrs) + quote;
+                                EndIndexBody = this.GetEndIndexDesign(IndexLastAccessories);
+                                st.Push(EndIndexBody + ",}");
 
                                 break;
                             case TypeDesigns.DoWhile:
                                 break;
                             case TypeDesigns.Function:
-                                if (IsMain != 0)
+                                if (CountParsedFunctions != 0)
                                 {
                                     retStr += ";";
                                 }
                                 string numbers = CurCommand.parametrs;
                                 GetNumberFunction.Add(int.Parse(CurCommand.parametrs), i);
                                 retStr += numbers.ToString() + '(';
-                                IsMain++;
-                                Ier = this.GetRealSize(EndIndex);
-                                st.Push(Ier + ",)");
+                                CountParsedFunctions++;
+                                EndIndexBody = this.GetEndIndexDesign(IndexLastAccessories);
+                                st.Push(EndIndexBody + ",)");
 
                                 break;
                             default:
@@ -1057,15 +1057,15 @@ public class MemoryController : MonoBehaviour {
     {
         GetNumberFunction = new Dictionary<int, int>();
         string retStr = string.Empty;
-        int IsMain = 0;
+        int CountParsedFunctions = 0;
         CellController curCellPar = null;
-        int Ier = 0;
+        int EndIndexBody = 0;
         Stack<string> st = new Stack<string>();
         Transform childTran = null;
-        char rang = '\'';
+        char quote = '\'';
 
         Transform MemoryCells = this.transform;
-        int LvlDeltminator=0;
+        int IndentLevel=0;
         string strDel = string.Empty;
         for (int i = 0; i < MemoryCells.childCount; i++)
         {
@@ -1079,19 +1079,19 @@ public class MemoryController : MonoBehaviour {
                     {
                         retStr += "\r\n";
                     }
-                    for (int j = 0; j < LvlDeltminator; j++)
+                    for (int j = 0; j < IndentLevel; j++)
                     {
                         retStr += "\t";
                     }
-                    int EndIndex = curCellPar.GetIndexLastAccessories;
-                    DictionaryDesigns CurCommand = ListDictionaryDesigns[EndIndex];
+                    int IndexLastAccessories = curCellPar.GetIndexLastAccessories;
+                    DictionaryDesigns CurCommand = ListDictionaryDesigns[IndexLastAccessories];
                     TypeDesigns curTypeCommand = CurCommand.type;
-                    Ier = GetRealSize(EndIndex);
+                    EndIndexBody = GetEndIndexDesign(IndexLastAccessories);
                     bool IsCommandInBody = false;
-                    for (int jj = i; jj <= Ier; jj++)
+                    for (int jj = i; jj <= EndIndexBody; jj++)
                     {
-                        CellController curCellParII = GetCellControllerIndex(jj);
-                        if (curCellParII.CurrentCellType == CellController.CellType.command)
+                        CellController BodyCell = GetCellControllerIndex(jj);
+                        if (BodyCell.CurrentCellType == CellController.CellType.command)
                         {
                             IsCommandInBody = true;
                             break;
@@ -1099,7 +1099,7 @@ public class MemoryController : MonoBehaviour {
                     }
                     if (IsCommandInBody)
                     {
-                        LvlDeltminator++;
+                        IndentLevel++;
                         switch (curTypeCommand)
                         {
                             case TypeDesigns.If:
@@ -1125,7 +1125,7 @@ public class MemoryController : MonoBehaviour {
                             case TypeDesigns.Function:
                                 string numbers = CurCommand.parametrs;
                                 GetNumberFunction.Add(int.Parse(CurCommand.parametrs), i);
-                                if (IsMain == 0)
+                                if (CountParsedFunctions == 0)
                                 {
                                     retStr += NamePlayer+".main{";
                                 }
@@ -1134,18 +1134,18 @@ public class MemoryController : MonoBehaviour {
                                     retStr += NamePlayer+ ".f" + numbers.ToString() + "{";
 
                                 }
-                                IsMain++;
+                                CountParsedFunctions++;
                                 break;
                             default:
                                 break;
                         }
-                        Ier = GetRealSize(EndIndex);
+                        EndIndexBody = GetEndIndexDesign(IndexLastAccessories);
                         strDel = ",\r\n";
-                        for (int iF = 0; iF < (LvlDeltminator-1); iF++)
+                        for (int iF = 0; iF < (IndentLevel-1); iF++)
                         {
                             strDel += "\t";
                         }
-                        st.Push(Ier + strDel+"}");
+                        st.Push(EndIndexBody + strDel+"}");
                     }
                     break;
                 case CellController.CellType.command:
@@ -1153,7 +1153,7 @@ public class MemoryController : MonoBehaviour {
                     {
                         retStr += "\r\n";
                     }
-                    for (int j = 0; j < LvlDeltminator; j++)
+                    for (int j = 0; j < IndentLevel; j++)
                     {
                         retStr += "\t";
                     }
@@ -1178,7 +1178,7 @@ public class MemoryController : MonoBehaviour {
                 if (int.Parse(number[0]) == i)
                 {
                     st.Pop();
-                    LvlDeltminator--;
+                    IndentLevel--;
                     retStr +=  number[1];
                 }
                 else
