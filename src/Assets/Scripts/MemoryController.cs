@@ -310,12 +310,10 @@ public class MemoryController : MonoBehaviour {
     public void Del(int TargetCellIndex)
     {
         CellController CurrentCellController = GetCellControllerIndex(TargetCellIndex);
-        int BodyMaxIndex = this.transform.childCount - 1;
         int IndexLastAccessories = CurrentCellController.GetIndexLastAccessories;
-        DictionaryDesigns CurrentDicVal = ListDictionaryDesigns[IndexLastAccessories];
-        TypeDesigns CurrentType = CurrentDicVal.type;
-        int NestLevel = CurrentDicVal.NestingLevel;
         DictionaryDesigns CurrentDictionaryDesigns = ListDictionaryDesigns[IndexLastAccessories];
+        TypeDesigns CurrentType = CurrentDictionaryDesigns.type;
+        int NestLevel = CurrentDictionaryDesigns.NestingLevel;
         int EndBody = GetEndIndexBody(TargetCellIndex) + 1;
         CellController EndBodyCellController =null;
         if (EndBody < this.transform.childCount)
@@ -332,7 +330,6 @@ public class MemoryController : MonoBehaviour {
                 switch (CurrentType)
                 {
                     case TypeDesigns.Function:
-                        Transform commandDel = null;
                         int nFunction = -1;
                         foreach (Transform child in interfaceController.MemoryCommandsList)
                         {
@@ -343,8 +340,7 @@ public class MemoryController : MonoBehaviour {
                                 {
                                     nFunction = int.Parse(childParts[1]);
                                     child.SetParent(GameObject.Find("TGame").transform);
-                                    commandDel = child;
-                                    Destroy(commandDel.gameObject);
+                                    Destroy(child.gameObject);
                                     break;
                                 }
                             }
@@ -389,14 +385,12 @@ public class MemoryController : MonoBehaviour {
                             }
                             else if(nFunction!=-1)
                             {
-                                CellController.CellType tc = cellChoose.CurrentCellType;
-                                if (tc == CellController.CellType.command)
+                                if (cellChoose.CurrentCellType == CellController.CellType.command)
                                 {
                                     string[] parametm = cellChoose.ParamsCommand.Split('$');
                                     if (parametm.Length > 1)
                                     {
-                                        string par= parametm[1];
-                                        if (int.Parse(par) == nFunction)
+                                        if (int.Parse(parametm[1]) == nFunction)
                                         {
                                             cellChoose.CurrentCellType = CellController.CellType.free;
                                             cellChoose.ParamsCommand = string.Empty;
@@ -558,15 +552,14 @@ public class MemoryController : MonoBehaviour {
     {
         int EndBodyIndex = GetEndIndexBody(TargetCellIndex);
         int newBeginIndex=TargetReduseIndex[Size] - 1;
-        Transform newBeginTransform = GetCellControllerIndex(newBeginIndex).gameObject.transform;
+        Transform newBeginTransform = GetCellControllerIndex(newBeginIndex).transform;
         int IndexLastAccessories = GetCellControllerIndex(TargetCellIndex).GetIndexLastAccessories;
-        Transform EndTrans = transform.GetChild(EndBodyIndex).transform;
+        Transform EndTrans = transform.GetChild(EndBodyIndex);
         int Nesting = ListDictionaryDesigns[IndexLastAccessories].NestingLevel;
         Transform MovedTransform = EndTrans.FindChild(IndexLastAccessories.ToString());
         MovedTransform.SetParent(newBeginTransform);
         GetCellControllerIndex(newBeginIndex).SetAccessoriesIndex(new CellController.Accessories(IndexLastAccessories, true));
         bool Queue=false;
-        bool End = TargetReduseIndex.Count == 1;
         foreach (KeyValuePair<int, int> subdict in TargetReduseIndex)
         {
             if (subdict.Key == Size)
@@ -617,8 +610,6 @@ public class MemoryController : MonoBehaviour {
         {
             CellController CellTarget = GetCellControllerIndex(TargetCellIndex);
             int CountAccessories = CellTarget.ListAccessories.Count;
-            int IndexLastAccessories = CellTarget.GetIndexLastAccessories;
-            int EndBody = GetEndIndexBody(TargetCellIndex);
             int i = TargetCellIndex;
             CellController CellForIncrease = GetCellControllerIndex(i);
             for (; i < gameObject.transform.childCount; i++)
@@ -647,7 +638,6 @@ public class MemoryController : MonoBehaviour {
         { 
             CellController CellTarget = GetCellControllerIndex(TargetCellIndex);
             int CountAccessories = CellTarget.ListAccessories.Count;
-            int IndexLastAccessories = CellTarget.GetIndexLastAccessories;
             int EndBody = GetEndIndexBody(TargetCellIndex);
             int i = EndBody + 1;
             CellController CellForIncrease = null;
@@ -691,11 +681,9 @@ public class MemoryController : MonoBehaviour {
     {
         CellController CurrentCellController = GetCellControllerIndex(TargetCellIndex);
         int BodyMaxIndex = this.transform.childCount - 1;
-        int CountAccessories = CurrentCellController.ListAccessories.Count;
         int IndexLastAccessories = CurrentCellController.GetIndexLastAccessories;
         int EndBody = GetEndIndexBody(TargetCellIndex);
         List<CellController.Accessories> Container = CurrentCellController.PeekRange(CurrentCellController.ListAccessories.Count);
-        CellController EndBodyCellController = GetCellControllerIndex(EndBody);
         int i = EndBody + 1;
         CellController CellForIncrease = GetCellControllerIndex(i);
         CellController EndBodyCell = GetCellControllerIndex(EndBody);
@@ -732,7 +720,6 @@ public class MemoryController : MonoBehaviour {
     {
         CellController CurrentCellController = GetCellControllerIndex(TargetCellIndex);
         int BodyMaxIndex = this.transform.childCount - 1;
-        int CountAccessories = CurrentCellController.ListAccessories.Count;
         int IndexLastAccessories = CurrentCellController.GetIndexLastAccessories;
         int EndBody = GetEndIndexBody(TargetCellIndex);
         List<CellController.Accessories> Container = CurrentCellController.PeekRange(CurrentCellController.ListAccessories.Count);
@@ -1014,9 +1001,8 @@ public class MemoryController : MonoBehaviour {
                                 {
                                     retStr += ";";
                                 }
-                                string numbers = CurCommand.parametrs;
                                 GetNumberFunction.Add(int.Parse(CurCommand.parametrs), i);
-                                retStr += numbers.ToString() + '(';
+                                retStr += CurCommand.parametrs + '(';
                                 CountParsedFunctions++;
                                 EndIndexBody = this.GetEndIndexDesign(IndexLastAccessories);
                                 st.Push(EndIndexBody + ",)");
@@ -1123,7 +1109,6 @@ public class MemoryController : MonoBehaviour {
                             case TypeDesigns.DoWhile:
                                 break;
                             case TypeDesigns.Function:
-                                string numbers = CurCommand.parametrs;
                                 GetNumberFunction.Add(int.Parse(CurCommand.parametrs), i);
                                 if (CountParsedFunctions == 0)
                                 {
@@ -1131,7 +1116,7 @@ public class MemoryController : MonoBehaviour {
                                 }
                                 else
                                 {
-                                    retStr += NamePlayer+ ".f" + numbers.ToString() + "{";
+                                    retStr += NamePlayer+ ".f" + CurCommand.parametrs + "{";
 
                                 }
                                 CountParsedFunctions++;
