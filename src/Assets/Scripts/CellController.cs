@@ -144,7 +144,7 @@ public class CellController : MonoBehaviour
     public void OnExit()
     {
         
-        if (CurrentCellType == CellType.icon && GameObject.Find("TGame").GetComponent<Interface>().CurMemoryMode!=3)
+        if (CurrentCellType == CellType.icon && interfaceController.CurMemoryMode!=3)
         {
 			interfaceController.HiddenLoopInfo();
         }
@@ -156,9 +156,7 @@ public class CellController : MonoBehaviour
         if (CurrentCellType == CellType.icon)
         {
             
-            var curIndex = transform.GetSiblingIndex();
             var targetParent = transform.parent.GetComponent<MemoryController>();
-			var Interface_Script = GameObject.Find("TGame").GetComponent<Interface>();
             var indexLastAccessories = this.GetIndexLastAccessories;
             var listCommand = targetParent.ListDictionaryDesigns[indexLastAccessories];
             var Type = listCommand.type;
@@ -177,7 +175,7 @@ public class CellController : MonoBehaviour
            
             }
 
-			if (Interface_Script.CurMemoryMode != 3) {
+			if (interfaceController.CurMemoryMode != 3) {
 				interfaceController.ShowLoopInfo (Message);
 			}
 
@@ -188,7 +186,6 @@ public class CellController : MonoBehaviour
     {
         var curIndex = transform.GetSiblingIndex();
         var targetParent = transform.parent.GetComponent<MemoryController>();
-        var Interface_Script = GameObject.Find("TGame").GetComponent<Interface>();
 
         var indexLastAccessories = this.GetIndexLastAccessories;
         var listCommand = targetParent.ListDictionaryDesigns[indexLastAccessories];
@@ -222,23 +219,15 @@ public class CellController : MonoBehaviour
     {
         var curIndex = transform.GetSiblingIndex();
         var targetParent = transform.parent.GetComponent<MemoryController>();
-        var Interface_Script = GameObject.Find("TGame").GetComponent<Interface>();
-        var indexLastAccessories = this.GetIndexLastAccessories;
-        var listCommand = targetParent.ListDictionaryDesigns[indexLastAccessories];
-        var Type = listCommand.type;
-        var isFunct = Type == MemoryController.TypeDesigns.Function;
-        var reserveArray = new List<int>();
-        var Increas = 0;
+        var Size = 0;
 
             if (targetParent.GetReduseListIndexs(curIndex).Count > 1)
             {
-                reserveArray = targetParent.GetReduseListIndexs(curIndex);
-                Increas = 0;
                 foreach(var indexReduse in targetParent.TargetReduseIndex){
-                    Increas = indexReduse.Key;
+                    Size = indexReduse.Key;
                     break;
                 }
-                targetParent.Reduse(curIndex, Increas);
+                targetParent.Reduse(curIndex, Size);
                 targetParent.Debug();
                 return;
             }
@@ -248,12 +237,7 @@ public class CellController : MonoBehaviour
     {
         var curIndex = transform.GetSiblingIndex();
         var targetParent = transform.parent.GetComponent<MemoryController>();
-        var Interface_Script = GameObject.Find("TGame").GetComponent<Interface>();
-        var indexLastAccessories = this.GetIndexLastAccessories;
-        var listCommand = targetParent.ListDictionaryDesigns[indexLastAccessories];
-        var Type = listCommand.type;
-        var isFunct = Type == MemoryController.TypeDesigns.Function;
-        int codeCommand = Interface_Script.GetCurrentSost().SelectCommand[Interface_Script.GetCurrentSost().IndexCurrentPlayer];
+        int codeCommand = interfaceController.GetCurrentSost().SelectCommand[interfaceController.GetCurrentSost().IndexCurrentPlayer];
         
         switch (CurrentCellType)
         {
@@ -313,13 +297,7 @@ public class CellController : MonoBehaviour
         {
             var curIndex = transform.GetSiblingIndex();
             var targetParent = transform.parent.GetComponent<MemoryController>();
-            var Interface_Script = GameObject.Find("TGame").GetComponent<Interface>();
-            var indexLastAccessories = this.GetIndexLastAccessories;
-            var listCommand = targetParent.ListDictionaryDesigns[indexLastAccessories];
-
-            var Type = listCommand.type;
-            var isFunct = Type == MemoryController.TypeDesigns.Function;
-            switch (Interface_Script.CurMemoryMode)
+            switch (interfaceController.CurMemoryMode)
             {
                 case 3:
                     {
@@ -336,7 +314,7 @@ public class CellController : MonoBehaviour
                     }
             }
 
-            if (Interface_Script.CurMemoryMode != 3 && CurrentCellType == CellType.icon)
+            if (interfaceController.CurMemoryMode != 3 && CurrentCellType == CellType.icon)
             {       
                 if (Input.GetMouseButtonDown(1))
                 {
