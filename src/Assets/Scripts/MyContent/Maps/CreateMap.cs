@@ -59,7 +59,7 @@ public class CreateMap : MonoBehaviour
 
 		switch (CurObject.Type) {
 		case TypeGameObject.tgoHuman:
-			Direction = (Directions)(int.Parse ((CurObject as TPlayer).Properties ["Direction"]));
+			Direction = (Directions)int.Parse (CurObject.Properties ["Direction"]);
 			switch (Direction) {
 			case Directions.dirNorth:
 				local_dir = -90;
@@ -77,11 +77,11 @@ public class CreateMap : MonoBehaviour
 			gmObject = Instantiate (Resources.Load ("HumanPrefub"), new Vector3 (CurObject.CurPosition.y, CurObject.CurPosition.z - 0.5f, CurObject.CurPosition.x), Quaternion.Euler (0, local_dir, 0)) as GameObject;
 			countHuman++;
 			gmObject.name = "Human_" + countHuman;
-			(CurObject as TPlayer).GA = gmObject.GetComponent<GHuman> ();
+			CurObject.GA = gmObject.GetComponent<GHuman> ();
 			break;
 		case TypeGameObject.tgoPicker:
 			// Берем направление
-			Direction = (Directions)(int.Parse ((CurObject as TPlayer).Properties ["Direction"]));
+			Direction = (Directions)int.Parse (CurObject.Properties ["Direction"]);
 			// Преобразуем для угла поворота
 			switch (Direction) {
 			case Directions.dirNorth:
@@ -100,11 +100,11 @@ public class CreateMap : MonoBehaviour
 			gmObject = Instantiate (Resources.Load ("CollectorBotPrefab"), new Vector3 (CurObject.CurPosition.y, CurObject.CurPosition.z - 0.5f, CurObject.CurPosition.x), Quaternion.Euler (0, local_dir, 0)) as GameObject;
 			countPicker++;
 			gmObject.name = "Picker_" + countPicker;
-			(CurObject as TPlayer).GA = gmObject.GetComponent<GPiker> ();
+			CurObject.GA = gmObject.GetComponent<GPiker> ();
 			break;
 		case TypeGameObject.tgoEnergyBot:
 			// Берем направление
-			Direction = (Directions)(int.Parse ((CurObject as TPlayer).Properties ["Direction"]));
+			Direction = (Directions)int.Parse (CurObject.Properties ["Direction"]);
 			// Преобразуем для угла поворота
 			switch (Direction) {
 			case Directions.dirNorth:
@@ -122,12 +122,12 @@ public class CreateMap : MonoBehaviour
 			}
 			gmObject = Instantiate (Resources.Load ("EnergyBot"), new Vector3 (CurObject.CurPosition.y, CurObject.CurPosition.z - 0.5f, CurObject.CurPosition.x), Quaternion.Euler (0, local_dir, 0)) as GameObject;
 			countEnergyBot++;
-			(CurObject as TEnergyBot).GA = gmObject.GetComponent<GEnergyBot> ();
+			CurObject.GA = gmObject.GetComponent<GEnergyBot> ();
 			gmObject.name = "EnergyBot" + countEnergyBot;
 			break;
 		case TypeGameObject.tgoScout:
 			// Берем направление
-			Direction = (Directions)(int.Parse ((CurObject as TPlayer).Properties ["Direction"]));
+			Direction = (Directions)int.Parse (CurObject.Properties ["Direction"]);
 			// Преобразуем для угла поворота
 			switch (Direction) {
 			case Directions.dirNorth:
@@ -145,36 +145,36 @@ public class CreateMap : MonoBehaviour
 			}
 			gmObject = Instantiate (Resources.Load ("Scout"), new Vector3 (CurObject.CurPosition.y, CurObject.CurPosition.z, CurObject.CurPosition.x), Quaternion.Euler (0, local_dir, 0)) as GameObject;
 			countScout++;
-			(CurObject as TScout).GA = gmObject.GetComponent<GScout> ();
+			CurObject.GA = gmObject.GetComponent<GScout> ();
 			gmObject.name = "Scout" + countScout;
 			break;
 		case TypeGameObject.tgoSwitch:
 			gmObject = Instantiate (Resources.Load ("Switch"), new Vector3 (CurObject.CurPosition.y, CurObject.CurPosition.z - 0.5f, CurObject.CurPosition.x), Quaternion.Euler (0, 0, 0)) as GameObject;
 			countSwitch++;
-			(CurObject as TSWitch).GA = gmObject.GetComponent<GSwitch> ();
+			CurObject.GA = gmObject.GetComponent<GSwitch> ();
 			gmObject.name = "Switch" + countSwitch;
 			break;
 		case TypeGameObject.tgoResource:
 			gmObject = Instantiate (Resources.Load ("Crystals"), new Vector3 (CurObject.CurPosition.y, CurObject.CurPosition.z - 0.5f, CurObject.CurPosition.x), Quaternion.Euler (0, 0, 0)) as GameObject;
 			countResources++;
-			(CurObject as TResource).GA = gmObject.GetComponent<GResource> ();
+			CurObject.GA = gmObject.GetComponent<GResource> ();
 			gmObject.name = "Resources" + countResources;
 			break;
 		case TypeGameObject.tgoBarrier:
 			gmObject = Instantiate (Resources.Load ("Barrier"), new Vector3 (CurObject.CurPosition.y, CurObject.CurPosition.z, CurObject.CurPosition.x), Quaternion.Euler (0, 0, 0)) as GameObject;
 			countBarrier++;
-			(CurObject as TBarrier).GA = gmObject.GetComponent<GBarrier> ();
+			CurObject.GA = gmObject.GetComponent<GBarrier> ();
 			gmObject.name = "Barrier" + countBarrier;
 			break;
 		case TypeGameObject.tgoTeleport:
 			gmObject = Instantiate (Resources.Load ("Teleporter"), new Vector3 (CurObject.CurPosition.y, CurObject.CurPosition.z - 0.5f, CurObject.CurPosition.x), Quaternion.Euler (-90, 0, 0)) as GameObject;
 			countTeleporter++;
-			(CurObject as TTeleport).GA = gmObject.GetComponent<GTeleport> ();
+			CurObject.GA = gmObject.GetComponent<GTeleport> ();
 			gmObject.name = "Teleport" + countTeleporter;
 			break;
 		case TypeGameObject.tgoTurret:
 			// Берем направление
-			Direction = (Directions)(int.Parse ((CurObject as TPlayer).Properties ["Direction"]));
+			Direction = (Directions)int.Parse (CurObject.Properties ["Direction"]);
 			// Преобразуем для угла поворота
 			switch (Direction) {
 			case Directions.dirNorth:
@@ -192,13 +192,13 @@ public class CreateMap : MonoBehaviour
 			}
 			gmObject = Instantiate (Resources.Load ("Turret"), new Vector3 (CurObject.CurPosition.y, CurObject.CurPosition.z - 0.5f, CurObject.CurPosition.x), Quaternion.Euler (0, local_dir, 0)) as GameObject;
 			countTurret++;
-			(CurObject as TTurret).GA = gmObject.GetComponent<GTurret> ();
+			CurObject.GA = gmObject.GetComponent<GTurret> ();
 			gmObject.name = "Turret" + countTurret;
 			break;
 		case TypeGameObject.tgoLamp:
 			gmObject = Instantiate (Resources.Load ("Lamp"), new Vector3 (CurObject.CurPosition.y, CurObject.CurPosition.z - 0.5f, CurObject.CurPosition.x), Quaternion.Euler (0, 0, 0)) as GameObject;
 			countLamp++;
-			(CurObject as TLamp).GA = gmObject.GetComponent<GLamp> ();
+			CurObject.GA = gmObject.GetComponent<GLamp> ();
 			gmObject.name = "Lamp" + countLamp;
 			break;
 		default:
