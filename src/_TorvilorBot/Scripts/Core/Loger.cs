@@ -140,14 +140,14 @@ namespace GalbeVia
 				}
 			}
 
-			List<string> cvb = new List<string> ();
+			List<string> Solutions = new List<string> ();
 			foreach (int i in Razn) {
 				int index = Local.IndexOf (i);
-				cvb.Add (LocalSolve [index]);
+				Solutions.Add (LocalSolve [index]);
 			}
 
-			if (cvb.Count > 0) {
-				UnityEngine.GameObject.Find ("TGame").GetComponent<TGame> ().SaveResult (cvb, ID);
+			if (Solutions.Count > 0) {
+				UnityEngine.GameObject.Find ("TGame").GetComponent<TGame> ().SaveResult (Solutions, ID);
 			}
 		}
 	}
