@@ -44,9 +44,8 @@ public class TSWitch : TGameObject
         string ID = Properties["AssociatedObjectName"];
         if (!(ArrayObject[ID] is TTurret))
         {
-            string StrActOb = Properties["Action"];
             Actions ActOb = Actions.actNone;
-            switch (StrActOb)
+            switch (Properties["Action"])
             {
                 case "TurnOn":
                     {
@@ -69,10 +68,7 @@ public class TSWitch : TGameObject
         else
         {
             //изменилась команда для туррели
-            string strCommand = Properties["ActionCommand"];
-            int commandI = int.Parse(strCommand);
-            Commands command = (Commands)commandI;
-            (ArrayObject[ID] as TTurret).ActionCommand(ref Map, ref ArrayObject, command);//команду на выполнение
+            (ArrayObject[ID] as TTurret).ActionCommand(ref Map, ref ArrayObject, (Commands)int.Parse(Properties["ActionCommand"]));//команду на выполнение
         }
     }
 }
