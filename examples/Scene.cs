@@ -20,8 +20,8 @@ public static class Scene
         Input.mouseButtonDown = -1;
         LoadPrefabs();
 
-        GameObject TGameObject = NewObject("TGame", null);
-        Ui = TGameObject.AddComponent<Interface>();
+        GameObject ObjectTGame = NewObject("TGame", null);
+        Ui = ObjectTGame.AddComponent<Interface>();
         NewObject("FreeMemoryCellsText", null).AddComponent<Text>();
         Memory = NewObject("MemoryPanel", null).AddComponent<MemoryController>();
         Map = NewObject("Map", null).AddComponent<CreateMap>();
@@ -59,7 +59,7 @@ public static class Scene
         NewPaletteItem("IfElse,104", "IfElse");
 
         // Порядок выполнения скриптов: TGame после MemoryController
-        Game = TGameObject.AddComponent<TGame>();
+        Game = ObjectTGame.AddComponent<TGame>();
         Game.CountMemoryCells = CountMemoryCells;
         foreach (MonoBehaviour script in new MonoBehaviour[] { Memory, Map, Game })
         {
