@@ -559,15 +559,15 @@ public class MemoryController : MonoBehaviour {
         Transform MovedTransform = EndTrans.FindChild(IndexLastAccessories.ToString());
         MovedTransform.SetParent(newBeginTransform);
         GetCellControllerIndex(newBeginIndex).SetAccessoriesIndex(new CellController.Accessories(IndexLastAccessories, true));
-        bool Queue=false;
+        bool IsSizeReached=false;
         foreach (KeyValuePair<int, int> subdict in TargetReduseIndex)
         {
             if (subdict.Key == Size)
             {
-                Queue = true;
+                IsSizeReached = true;
             }
             Del(subdict.Value);
-            if (Queue)
+            if (IsSizeReached)
             {
                 break;
             }
