@@ -963,7 +963,6 @@ public class MemoryController : MonoBehaviour {
                                 if (IsStopDelimetr(retStr) ) retStr += ',';
                                 retStr +='[';
                                 retStr += ToRealCondition(CurCommand.parametrs)+quote;
-                                EndIndexBody = this.GetEndIndexDesign(IndexLastAccessories);
                                 if (curCellPar.Is_IfElse)
                                 {
                                     st.Push(EndIndexBody + ",'");
@@ -976,13 +975,11 @@ public class MemoryController : MonoBehaviour {
                             case TypeDesigns.Else:
 
                                 if (IsStopDelimetr(retStr)) retStr += ',';
-                                EndIndexBody = this.GetEndIndexDesign(IndexLastAccessories);
                                 st.Push(EndIndexBody + ",]");
                                 break;
                             case TypeDesigns.For:
                                 if (IsStopDelimetr(retStr)) retStr += ',';
                                 retStr += "{0"+quote + CurCommand.parametrs + quote;
-                                EndIndexBody = this.GetEndIndexDesign(IndexLastAccessories);
                                 st.Push(EndIndexBody + ",}");
 
                                 break;
@@ -990,7 +987,6 @@ public class MemoryController : MonoBehaviour {
 
                                 if (IsStopDelimetr(retStr)) retStr += ',';
                                 retStr += "{1" + quote + ToRealCondition(CurCommand.parametrs) + quote;
-                                EndIndexBody = this.GetEndIndexDesign(IndexLastAccessories);
                                 st.Push(EndIndexBody + ",}");
 
                                 break;
@@ -1004,7 +1000,6 @@ public class MemoryController : MonoBehaviour {
                                 GetNumberFunction.Add(int.Parse(CurCommand.parametrs), i);
                                 retStr += CurCommand.parametrs + '(';
                                 CountParsedFunctions++;
-                                EndIndexBody = this.GetEndIndexDesign(IndexLastAccessories);
                                 st.Push(EndIndexBody + ",)");
 
                                 break;
@@ -1124,7 +1119,6 @@ public class MemoryController : MonoBehaviour {
                             default:
                                 break;
                         }
-                        EndIndexBody = GetEndIndexDesign(IndexLastAccessories);
                         strDel = ",\r\n";
                         for (int iF = 0; iF < (IndentLevel-1); iF++)
                         {
