@@ -573,12 +573,13 @@ public class MemoryController : MonoBehaviour {
             }
         }
         List<CellController.Accessories> RangeAccessories = GetCellControllerIndex(TargetCellIndex).PeekRange(Nesting - 1);
+        bool IsFunction = GetCellControllerIndex(TargetCellIndex).ListAccessories.Count == 2;
         for (int i = TargetReduseIndex[Size]; i < TargetReduseIndex[Size] + Size; i++)
         {
             // ячейка функции уходит в конец памяти, на ее место встает следующая
-            CellController CellForReconf = GetCellControllerIndex(GetCellControllerIndex(TargetCellIndex).ListAccessories.Count == 2 ? TargetReduseIndex[Size] : i);
+            CellController CellForReconf = GetCellControllerIndex(IsFunction ? TargetReduseIndex[Size] : i);
             CellForReconf.Initial();
-            if (GetCellControllerIndex(TargetCellIndex).ListAccessories.Count == 2)
+            if (IsFunction)
             {
                 CellForReconf.transform.FindChild("main").GetComponent<Image>().color = Color.grey;
                 CellForReconf.transform.SetSiblingIndex(gameObject.transform.childCount);
@@ -589,7 +590,7 @@ public class MemoryController : MonoBehaviour {
             }
             
         }
-        if (GetCellControllerIndex(TargetCellIndex).ListAccessories.Count == 2)
+        if (IsFunction)
         {
             free_cell_amount +=Size;
         }
